@@ -44,6 +44,7 @@ namespace LogisticGrowthEquation
       public DrawGraphForm(int dot, string title, List<Point2d> pts)
       {
          InitializeComponent();
+         LayOutTheForm();
          this.dot = dot;
          this.title = title;
          this.pts = pts;
@@ -118,9 +119,7 @@ namespace LogisticGrowthEquation
             for (int i = 0; i <= 8; i++)
             {
                xph = (float)(skal_x * (x0) + bk_x);
-               // Tick labels show log10(x + 1) rather than x itself, while gridlines stay evenly
-               // spaced in x; x = 99 labels as 2.00.
-               ss = String.Format("{0,5:0.00}", Math.Log10( x0 + 1));
+               ss = String.Format("{0,5:0.00}", x0);
                g.DrawLine(pen1, xph, xo, xph, yo);
                string_width = g.MeasureString(ss, font).Width;
                g.DrawString(ss, font, brush, xph - string_width / 2, (float)(yo + string_height / 2.0));
@@ -148,9 +147,8 @@ namespace LogisticGrowthEquation
                ye = (float)pts[i].y;
                ax = skal_x * xe + bk_x;
                ay = skal_y * ye + bk_y;
-               // Each dot's top-left corner sits at the data point, so dots extend dot pixels
-               // right and down from it.
-               g.FillEllipse(potBrush, (ax), (ay), dot, dot);
+               // Each dot is centred on its data point.
+               g.FillEllipse(potBrush, ax - dot / 2F, ay - dot / 2F, dot, dot);
             }
 
          }
