@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+// Mono's Windows Forms is not safe to drive from two test threads at once.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace LogisticGrowthEquation.Tests
+{
+   public class DrawGraphFormTests
+   {
+      // Renders the form's panel (DrawToBitmap raises its Paint handler) and returns the pixel
+      // where (x, y) maps in the plot area, 2/16 to 14/16 of the panel, y flipped.
+      internal static Color PixelAt(DrawGraphForm form, double x, double y, double xMin, double xMax, double yMin, double yMax)
+      {
+         Control panel = form.Controls[0];
+         using (Bitmap bmp = new Bitmap(panel.Width, panel.Height))
+         {
+            panel.DrawToBitmap(bmp, new Rectangle(0, 0, panel.Width, panel.Height));
+            float left = 2F * panel.Width / 16, right = 14F * panel.Width / 16;
+            float top = 2F * panel.Height / 16, bottom = 14F * panel.Height / 16;
+            double u = left + (x - xMin) / (xMax - xMin) * (right - left);
+            double v = bottom - (y - yMin) / (yMax - yMin) * (bottom - top);
+            // A point on the plot area's edge is read at the nearest pixel whose centre lies
+            // inside it, where the dots are clipped.
+            int px = Math.Min((int)u, (int)Math.Ceiling(right - 0.5) - 1);
+            int py = Math.Max((int)v, (int)Math.Floor(top + 0.5));
+            return bmp.GetPixel(px, py);
+         }
+      }
+
+      internal static bool IsRed(Color c)
+      {
+         return c.R == 255 && c.G == 0 && c.B == 0;
+      }
+
+      [Fact]
+      public void PlotsEachPointCentredOnItsPositionAndReplotsOnResize()
+      {
+         List<Point2d> pts = new List<Point2d>();
+         for (int i = 0; i <= 4; i++)
+            pts.Add(new Point2d { x = i, y = i * i });
+         using (DrawGraphForm form = new DrawGraphForm(4, "y", pts))
+         {
+            Assert.Equal(form.ClientSize, form.Controls[0].Size);
+            Assert.True(IsRed(PixelAt(form, 2, 4, 0, 4, 0, 16)));
+            // The last point lies on the plot area's top-right corner.
+            Assert.True(IsRed(PixelAt(form, 4, 16, 0, 4, 0, 16)));
+
+            form.ClientSize = new Size(640, 320);
+            Assert.Equal(new Size(640, 320), form.Controls[0].Size);
+            Assert.True(IsRed(PixelAt(form, 2, 4, 0, 4, 0, 16)));
+            Assert.True(IsRed(PixelAt(form, 4, 16, 0, 4, 0, 16)));
+         }
+      }
+   }
+}
