@@ -11,9 +11,9 @@ namespace LogisticGrowthEquation.Tests
 {
    public class DrawGraphFormTests
    {
-      // Renders the form's panel (DrawToBitmap raises its Paint handler) and returns the pixel
-      // where (x, y) maps in the plot area, 2/16 to 14/16 of the panel, y flipped.
-      internal static Color PixelAt(DrawGraphForm form, double x, double y, double xMin, double xMax, double yMin, double yMax)
+      // Renders the form's panel (DrawToBitmap raises its Paint handler) and tells whether the
+      // pixel where (x, y) maps in the plot area, 2/16 to 14/16 of the panel, y flipped, is red.
+      internal static bool IsRedAt(DrawGraphForm form, double x, double y, double xMin, double xMax, double yMin, double yMax)
       {
          Control panel = form.Controls[0];
          using (Bitmap bmp = new Bitmap(panel.Width, panel.Height))
@@ -27,13 +27,9 @@ namespace LogisticGrowthEquation.Tests
             // inside it, where the dots are clipped.
             int px = Math.Min((int)u, (int)Math.Ceiling(right - 0.5) - 1);
             int py = Math.Max((int)v, (int)Math.Floor(top + 0.5));
-            return bmp.GetPixel(px, py);
+            Color c = bmp.GetPixel(px, py);
+            return c.R == 255 && c.G == 0 && c.B == 0;
          }
-      }
-
-      internal static bool IsRed(Color c)
-      {
-         return c.R == 255 && c.G == 0 && c.B == 0;
       }
 
       [Fact]
@@ -45,14 +41,14 @@ namespace LogisticGrowthEquation.Tests
          using (DrawGraphForm form = new DrawGraphForm(4, "y", pts))
          {
             Assert.Equal(form.ClientSize, form.Controls[0].Size);
-            Assert.True(IsRed(PixelAt(form, 2, 4, 0, 4, 0, 16)));
+            Assert.True(IsRedAt(form, 2, 4, 0, 4, 0, 16));
             // The last point lies on the plot area's top-right corner.
-            Assert.True(IsRed(PixelAt(form, 4, 16, 0, 4, 0, 16)));
+            Assert.True(IsRedAt(form, 4, 16, 0, 4, 0, 16));
 
             form.ClientSize = new Size(640, 320);
             Assert.Equal(new Size(640, 320), form.Controls[0].Size);
-            Assert.True(IsRed(PixelAt(form, 2, 4, 0, 4, 0, 16)));
-            Assert.True(IsRed(PixelAt(form, 4, 16, 0, 4, 0, 16)));
+            Assert.True(IsRedAt(form, 2, 4, 0, 4, 0, 16));
+            Assert.True(IsRedAt(form, 4, 16, 0, 4, 0, 16));
          }
       }
    }

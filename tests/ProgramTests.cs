@@ -12,8 +12,7 @@ namespace LogisticGrowthEquation.Tests
          using (DrawGraphForm form = Program.CreateForm(new[] { "0.2", "500", "5", "60" }))
          {
             double yMin = FirstOrderTests.Logistic(r, K, N0, 0.6), yMax = FirstOrderTests.Logistic(r, K, N0, 60);
-            double t = 30;
-            Assert.True(DrawGraphFormTests.IsRed(DrawGraphFormTests.PixelAt(form, t, FirstOrderTests.Logistic(r, K, N0, t), 0.6, 60, yMin, yMax)));
+            Assert.True(DrawGraphFormTests.IsRedAt(form, 30, FirstOrderTests.Logistic(r, K, N0, 30), 0.6, 60, yMin, yMax));
          }
       }
    }
