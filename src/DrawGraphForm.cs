@@ -138,7 +138,7 @@ namespace LogisticGrowthEquation
             }
 
             // clip region
-            g.Clip = new Region(new RectangleF(WO, xo, HO - WO, yo - xo));
+            g.SetClip(new RectangleF(WO, xo, HO - WO, yo - xo));
 
             // drawing points
             for (int i = 0; i < n; i++)
@@ -188,6 +188,14 @@ namespace LogisticGrowthEquation
          if (disposing && (components != null))
          {
             components.Dispose();
+         }
+         if (disposing)
+         {
+            brush.Dispose();
+            potBrush.Dispose();
+            pen1.Dispose();
+            pen2.Dispose();
+            font.Dispose();
          }
          base.Dispose(disposing);
       }

@@ -32,6 +32,35 @@ namespace LogisticGrowthEquation.Tests
          }
       }
 
+      // Width in pixels of the dark ink within 40 pixels of column cx, in rows y0 to y1.
+      private static int InkWidth(Bitmap bmp, int cx, int y0, int y1)
+      {
+         int lo = int.MaxValue, hi = int.MinValue;
+         for (int y = y0; y < y1; y++)
+            for (int x = cx - 40; x <= cx + 40; x++)
+               if (bmp.GetPixel(x, y).R < 128) { lo = Math.Min(lo, x); hi = Math.Max(hi, x); }
+         return hi - lo;
+      }
+
+      [Fact]
+      public void LabelsTheXTicksWithX()
+      {
+         List<Point2d> pts = new List<Point2d>();
+         for (int i = 0; i <= 4; i++)
+            pts.Add(new Point2d { x = 2500 * i, y = i });
+         using (DrawGraphForm form = new DrawGraphForm(4, "y", pts))
+         using (Bitmap bmp = new Bitmap(form.Controls[0].Width, form.Controls[0].Height))
+         {
+            form.Controls[0].DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+            int bottom = 14 * bmp.Height / 16;
+            // The labels sit below the plot area: "10000.00" at its right edge is three digits
+            // wider than " 0.00" at its left edge.
+            int first = InkWidth(bmp, 2 * bmp.Width / 16, bottom + 6, bottom + bmp.Height / 16);
+            int last = InkWidth(bmp, 14 * bmp.Width / 16, bottom + 6, bottom + bmp.Height / 16);
+            Assert.True(last > first + 10, first + " " + last);
+         }
+      }
+
       [Fact]
       public void PlotsEachPointCentredOnItsPositionAndReplotsOnResize()
       {
