@@ -11,16 +11,23 @@ namespace LogisticGrowthEquation.Tests
 {
    public class DrawGraphFormTests
    {
-      // Renders the form's panel (DrawToBitmap raises its Paint handler) and tells whether the
-      // pixel where (x, y) maps in the plot area, 2/16 to 14/16 of the panel, y flipped, is red.
-      internal static bool IsRedAt(DrawGraphForm form, double x, double y, double xMin, double xMax, double yMin, double yMax)
+      // Renders the form's panel into a bitmap; DrawToBitmap raises its Paint handler.
+      private static Bitmap Render(DrawGraphForm form)
       {
          Control panel = form.Controls[0];
-         using (Bitmap bmp = new Bitmap(panel.Width, panel.Height))
+         Bitmap bmp = new Bitmap(panel.Width, panel.Height);
+         panel.DrawToBitmap(bmp, new Rectangle(0, 0, panel.Width, panel.Height));
+         return bmp;
+      }
+
+      // Tells whether the pixel where (x, y) maps in the plot area, 2/16 to 14/16 of the panel,
+      // y flipped, is red.
+      internal static bool IsRedAt(DrawGraphForm form, double x, double y, double xMin, double xMax, double yMin, double yMax)
+      {
+         using (Bitmap bmp = Render(form))
          {
-            panel.DrawToBitmap(bmp, new Rectangle(0, 0, panel.Width, panel.Height));
-            float left = 2F * panel.Width / 16, right = 14F * panel.Width / 16;
-            float top = 2F * panel.Height / 16, bottom = 14F * panel.Height / 16;
+            float left = 2F * bmp.Width / 16, right = 14F * bmp.Width / 16;
+            float top = 2F * bmp.Height / 16, bottom = 14F * bmp.Height / 16;
             double u = left + (x - xMin) / (xMax - xMin) * (right - left);
             double v = bottom - (y - yMin) / (yMax - yMin) * (bottom - top);
             // A point on the plot area's edge is read at the nearest pixel whose centre lies
@@ -49,9 +56,8 @@ namespace LogisticGrowthEquation.Tests
          for (int i = 0; i <= 4; i++)
             pts.Add(new Point2d { x = 2500 * i, y = i });
          using (DrawGraphForm form = new DrawGraphForm(4, "y", pts))
-         using (Bitmap bmp = new Bitmap(form.Controls[0].Width, form.Controls[0].Height))
+         using (Bitmap bmp = Render(form))
          {
-            form.Controls[0].DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
             int bottom = 14 * bmp.Height / 16;
             // The labels sit below the plot area: "10000.00" at its right edge is three digits
             // wider than " 0.00" at its left edge.
