@@ -15,7 +15,7 @@ namespace LogisticGrowthEquation
       private int dot;
       private int n;
       private string title;
-      private Brush brush, potBrush; //graph
+      private Brush brush, dotBrush; //graph
       private System.Drawing.Font font;
       private Pen pen1, pen2;
       private List<Point2d> pts;
@@ -52,7 +52,7 @@ namespace LogisticGrowthEquation
          FindMinMax();
 
          brush = new SolidBrush(Color.Black);
-         potBrush = new SolidBrush(Color.Red);
+         dotBrush = new SolidBrush(Color.Red);
          pen1 = new Pen(Color.Black);
          pen2 = new Pen(Color.Blue);
          font = new Font("Verdana", 8, FontStyle.Regular);
@@ -67,8 +67,8 @@ namespace LogisticGrowthEquation
          try
          {
             float xmin, ymin, xmax, ymax, dx, dy, dx1, dy1, H, V;
-            float h, x0, y0, x, y, xe, ye, ax, bx, ay, by;
-            float WO, HO, xo, yo, skal_x, skal_y, bk_x, bk_y;
+            float x0, y0, xe, ye, ax, ay;
+            float left, right, top, bottom, skal_x, skal_y, bk_x, bk_y;
             string ss;
             xmin = u0;
             xmax = u1;
@@ -80,25 +80,24 @@ namespace LogisticGrowthEquation
             dy = ymax - ymin;
             dx1 = dx / 8F;
             dy1 = dy / 8F;
-            // math. -> phis.
+            // math. -> phys.
             V = panel1.Height;
-            // H is the panel width and V the height, so WO/HO are horizontal pixel bounds and
-            // xo/yo vertical ones despite their names.
+            // H is the panel width and V the height.
             H = panel1.Width;
-            WO = 2 * H / 16;
-            HO = 14 * H / 16;
-            xo = 2 * V / 16;
-            yo = 14 * V / 16;
-            skal_x = (HO - WO) / dx;
-            bk_x = WO - skal_x * xmin;
+            left = 2 * H / 16;
+            right = 14 * H / 16;
+            top = 2 * V / 16;
+            bottom = 14 * V / 16;
+            skal_x = (right - left) / dx;
+            bk_x = left - skal_x * xmin;
             // Negative scale flips the y axis so larger values appear higher; ymax maps to the top
-            // edge xo.
-            skal_y = (xo - yo) / dy;
-            bk_y = xo - skal_y * ymax;
+            // edge.
+            skal_y = (top - bottom) / dy;
+            bk_y = top - skal_y * ymax;
             x0 = xmin;
             y0 = ymin;
-            float xph = (float)0;// x phisical
-            float yph = (float)0; // y phisical
+            float xph = 0; // x physical
+            float yph = 0; // y physical
 
             ss = "Wykres wzrostu populacji";
             float string_width = g.MeasureString(ss, font).Width;
@@ -108,37 +107,37 @@ namespace LogisticGrowthEquation
             string_width = g.MeasureString(ss, font).Width;
             // The axis caption sits two text heights below the plot's bottom edge, leaving room
             // for the tick labels.
-            g.DrawString(ss, font, brush, WO + (HO - WO - string_width) / 2, yo + (float)string_height + string_height);
+            g.DrawString(ss, font, brush, left + (right - left - string_width) / 2, bottom + string_height + string_height);
 
             ss = title;
             string_width = g.MeasureString(ss, font).Width;
             // The title is placed right of the plot area, vertically centred on it.
-            g.DrawString(ss, font, brush, (float)(HO + string_width / 5), (float)(xo + (yo - xo) / 2.0 - string_height / 2.0));
+            g.DrawString(ss, font, brush, right + string_width / 5, (float)(top + (bottom - top) / 2.0 - string_height / 2.0));
 
             // x axis
             for (int i = 0; i <= 8; i++)
             {
-               xph = (float)(skal_x * (x0) + bk_x);
+               xph = skal_x * x0 + bk_x;
                ss = String.Format("{0,5:0.00}", x0);
-               g.DrawLine(pen1, xph, xo, xph, yo);
+               g.DrawLine(pen1, xph, top, xph, bottom);
                string_width = g.MeasureString(ss, font).Width;
-               g.DrawString(ss, font, brush, xph - string_width / 2, (float)(yo + string_height / 2.0));
+               g.DrawString(ss, font, brush, xph - string_width / 2, (float)(bottom + string_height / 2.0));
                x0 += dx1;
             }
 
             // y axis
             for (int i = 0; i <= 8; i++)
             {
-               yph = (float)(skal_y * y0 + bk_y);
+               yph = skal_y * y0 + bk_y;
                ss = String.Format("{0,5:0.00}", y0);
                string_width = g.MeasureString(ss, font).Width;
-               g.DrawLine(pen1, WO, yph, HO, yph);
-               g.DrawString(ss, font, brush, (float)(WO - string_width - string_width / 5.0), yph - string_height / 2);
+               g.DrawLine(pen1, left, yph, right, yph);
+               g.DrawString(ss, font, brush, (float)(left - string_width - string_width / 5.0), yph - string_height / 2);
                y0 += dy1;
             }
 
             // clip region
-            g.SetClip(new RectangleF(WO, xo, HO - WO, yo - xo));
+            g.SetClip(new RectangleF(left, top, right - left, bottom - top));
 
             // drawing points
             for (int i = 0; i < n; i++)
@@ -148,7 +147,7 @@ namespace LogisticGrowthEquation
                ax = skal_x * xe + bk_x;
                ay = skal_y * ye + bk_y;
                // Each dot is centred on its data point.
-               g.FillEllipse(potBrush, ax - dot / 2F, ay - dot / 2F, dot, dot);
+               g.FillEllipse(dotBrush, ax - dot / 2F, ay - dot / 2F, dot, dot);
             }
 
          }
@@ -192,7 +191,7 @@ namespace LogisticGrowthEquation
          if (disposing)
          {
             brush.Dispose();
-            potBrush.Dispose();
+            dotBrush.Dispose();
             pen1.Dispose();
             pen2.Dispose();
             font.Dispose();
