@@ -26,7 +26,7 @@ namespace LogisticGrowthEquation
             double h = (b - a) / n;
             double xp, yp;
             int fi = 1;
-            Point2d pts;
+            Point2d point;
             List<Point2d> pt = new List<Point2d>();
             d = new double[5];
             e = new double[3];
@@ -39,12 +39,12 @@ namespace LogisticGrowthEquation
                fi = ((i == 1) ? 1 : 0);
               
                 xp = a + h * i;
-                pts = new Point2d();
+                point = new Point2d();
 
-                pts.x = xp;
+                point.x = xp;
                 yp = Solve(ref xp, a, xp, ya, fi, fxy);
-                pts.y = yp;
-                pt.Add(pts);
+                point.y = yp;
+                pt.Add(point);
             }
 
             return pt;
@@ -66,7 +66,7 @@ namespace LogisticGrowthEquation
             int stop = 0;
             int lost;
             int progress;
-            int end;
+            int errorTooLarge;
             int ipr;
             double dpr;
             double cpr;
@@ -122,8 +122,8 @@ namespace LogisticGrowthEquation
                     }
                     // When the next step would reach or pass b, it is shortened to land exactly on
                     // b and the untruncated step is kept in d[2].
-                    lost = (int)((h >= b - xpr) ? 1 : 0);
-                    progress = (int)((h >= 0) ? 1 : 0);
+                    lost = (h >= b - xpr) ? 1 : 0;
+                    progress = (h >= 0) ? 1 : 0;
                     if ((lost == 1 && progress == 1) || (lost != 1 && progress != 1))
                     {
                         d[2] = h;
@@ -155,11 +155,11 @@ namespace LogisticGrowthEquation
                 utr = fxy(x, y) * h;
                 wtr = Math.Abs(rkf1 * 21 - rkf3 * 162 + rkf4 * 224 - rkf5 * 125 + utr * 42) / 14;
                 skz = Math.Abs(rkf1) * h1 + r * h2;
-                end = (wtr > skz) ? 1 : 0;
+                errorTooLarge = (wtr > skz) ? 1 : 0;
                 // Step scaling factor: 0.45 plus a ratio between 0 and 1, so between 0.45 and
                 // 1.45.
                 pru = skz / (skz + wtr) + 0.45;
-                if (end == 1)
+                if (errorTooLarge == 1)
                 {
                     // At the minimum step size the error test is ignored and y is left unchanged,
                     // so progress is still made.
